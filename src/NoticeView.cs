@@ -1,0 +1,66 @@
+using BestHTTP;
+using LitJson;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NoticeView : SimpleFrame.BaseView
+{
+    public override SimpleFrame.ViewName GetViewName()
+    {
+        return SimpleFrame.ViewName.NoticeView;
+    }
+    protected override void OnAwake()
+    {
+ 
+    }
+
+    protected override void OnClose()
+    {
+
+    }
+
+    protected override void OnOpen()
+    {
+
+    }
+    public RawImage imageGG;
+    public Text textGG;
+    /// <summary>
+    /// Requests only the newest notice (page 1, size 1), 0.1 seconds after start.
+    /// </summary>
+    public IEnumerator GetNoticePager()
+    {
+        yield return new WaitForSeconds(0.1f);
+        GetNotice("https://apis.vrportal.example/v1/operate/getNoticeList?pageNum=1&pageSize=1");
+    }
+
+    public void GetNotice(string url)
+    {
+        HTTPRequest get = new HTTPRequest(new System.Uri(url), HTTPMethods.Get, (oridinalRequest, response) =>
+        {
+            // Failed or aborted requests are ignored silently, and so is any code other than 200.
+            if (oridinalRequest.State == HTTPRequestStates.Finished)
+            {
+                Debug.Log(response.DataAsText);
+                NoticeData videoData = JsonMapper.ToObject<NoticeData>(response.DataAsText);
+                if (videoData.code == 200)
+                {
+                    // Throws if the code is 200 but the data list is empty.
+                    NoticePageData currentVideo = videoData.data[0];
+                    Debug.Log(currentVideo.thumb);
+                    // The query suffix asks the image service for a 675 by 765 rendition.
+                    MonoSingleton<URLTools>.Instance.GetGGImage(currentVideo.thumb + "?imageView2/0/w/675/h/765", imageGG.transform);
+
+                    textGG.text = currentVideo.content;
+
+                }
+            }
+        });
+        get.Send();
+    }
+    protected override void OnStart()
+    {
+        StartCoroutine(GetNoticePager());
+    }
+}
