@@ -1,0 +1,29 @@
+namespace SimpleFrame
+{
+    public enum ViewName
+    {
+        PvrCameraView,
+        MenuView,
+        OutView,
+        Video_PanelView,
+        Live_PanelView,
+        Special_PanelView,
+        AreaView,
+        NoticeView,
+        LoginView,
+        SecondLoginView,
+        LoginSuccessfulView,
+        PromptLogin_View,
+        HelpView,
+        SearchView,
+        MyConcernsView,
+        MyMessageView,
+        HistoricalRecordsView,
+        HistoricalLiveView,
+        HistoricalVideoView,
+        PayToWatchView,
+        SpecialDetailsVideoView,
+        SpecialDetailsLiveView,
+        WifiInterruptView
+    }
+}
