@@ -107,4 +107,89 @@ public class GameTests
         Assert.Equal(2, shows.Length);
         Assert.Contains("WifiInterruptView", shows[1]);
     }
+
+    [Fact]
+    public void LoginRefusesEmptyFieldsAndWrongPasswords()
+    {
+        string[] shows = Run("MenuView.OnLodinOpne;URLTools.LoginButton;show;wait 2.1;show;type LoginView/account demo;type LoginView/password nope;URLTools.LoginButton;show;wait 2.1;type LoginView/password demo123;URLTools.LoginButton;show;MenuView.OnLodinOff;wait 1;show");
+        Assert.Contains("PromptLogin_View", shows[1]);
+        Assert.DoesNotContain("PromptLogin_View", shows[2]);
+        Assert.Contains("PromptLogin_View", shows[3]);
+        Assert.DoesNotContain("LoginSuccessfulView", shows[3]);
+        Assert.Contains("LoginSuccessfulView", shows[4]);
+        Assert.Contains("nickname Text \"Demo\"", shows[5]);
+    }
+
+    [Fact]
+    public void AccountPopupTogglesAndClosesItself()
+    {
+        string[] shows = Run(Login + "MenuView.OnLodinOpne;MenuView.OnLodinOpne;show;MenuView.OnbuttonuserLogo;show;wait 5.1;show");
+        Assert.DoesNotContain("LoginSuccessfulView", shows[1]);
+        Assert.Contains("LoginSuccessfulView", shows[2]);
+        Assert.DoesNotContain("LoginSuccessfulView", shows[3]);
+    }
+
+    [Fact]
+    public void LogOutMakesTheUserAGuest()
+    {
+        string shown = Run(Login + "MenuView.OffLoginUI;MenuView.MyConcernsOpen;show")[1];
+        Assert.Contains("LoginView", shown);
+        Assert.DoesNotContain("LoginSuccessfulView", shown);
+        Assert.DoesNotContain("MyConcernsView", shown);
+    }
+
+    [Fact]
+    public void FollowedChannelsPageForwardAndBack()
+    {
+        string[] shows = Run(Login + "MenuView.MyConcernsOpen;wait 0.1;show;click MyConcernsView/right;click MyConcernsView/right;show;click MyConcernsView/left;click MyConcernsView/left;show;MenuView.MyConcernsOff;wait 1;MenuView.MyConcernsOpen;wait 0.1;click MyConcernsView/right;show");
+        Assert.Contains("\"Channel 3\"", shows[1]);
+        Assert.Contains("\"Channel 5\"", shows[2]);
+        Assert.DoesNotContain("\"Channel 3\"", shows[2]);
+        Assert.Contains("\"Channel 1\"", shows[3]);
+        Assert.Contains("\"Channel 4\"", shows[4]);
+    }
+
+    [Fact]
+    public void HistoryOpensForAMemberAndReturnsToTheVideoTab()
+    {
+        string[] shows = Run(Login + "MenuView.OnButtonSpecial;wait 0.1;show;MenuView.MyRecordOff;wait 1;show");
+        Assert.Contains("HistoricalRecordsView", shows[1]);
+        Assert.DoesNotContain("MenuView", shows[1]);
+        Assert.Contains("video Button(selected)", shows[2]);
+        Assert.Contains("\"Free video\"", shows[2]);
+    }
+
+    [Fact]
+    public void PaidItemsAskAGuestToLogInAndShowAMemberThePrice()
+    {
+        string[] shows = Run("MenuView.OnButtonClick 1;wait 1;click Video_PanelView/Items/s1;show;click Video_PanelView/Items/s2;show;" + Login + "MenuView.OnButtonClick 1;wait 1;click Video_PanelView/Items/s2;wait 0.1;show;PayToWatchView.EnterPay;show;PayToWatchView.OffVideoKeyView;MenuView.OnButtonClick 2;wait 1;click Live_PanelView/Items/s2;wait 0.1;show;PayToWatchView.OffVideoKeyView;show");
+        Assert.DoesNotContain("PromptLogin_View", shows[1]);
+        Assert.Contains("PromptLogin_View", shows[2]);
+        Assert.Contains("money Text \"30\"", shows[3]);
+        Assert.EndsWith("unpaid\n", shows[3]);
+        Assert.Contains("PayToWatchView", shows[4]);
+        Assert.Contains("money Text \"12\"", shows[5]);
+        Assert.DoesNotContain("PayToWatchView", shows[6]);
+    }
+
+    [Fact]
+    public void PayClosesTheViewOnceTheItemIsPaid()
+    {
+        Portal.MarkPaid("v3");
+        string[] shows = Run(Login + "MenuView.OnButtonClick 1;wait 1;click Video_PanelView/Items/s3;wait 0.1;show;PayToWatchView.EnterPay;show");
+        Assert.Contains("money Text \"45\"", shows[1]);
+        Assert.DoesNotContain("PayToWatchView", shows[2]);
+    }
+
+    [Fact]
+    public void SpecialTopicsOpenTheirDetails()
+    {
+        string[] shows = Run("MenuView.OnButtonClick 3;wait 1;click Special_PanelView/Items/s1;show;click SpecialDetailsVideoView/right;show;click SpecialDetailsVideoView/left;show;click SpecialDetailsVideoView/back;click Special_PanelView/Items/s2;show");
+        Assert.Contains("\"Topic video 3\"", shows[1]);
+        Assert.Contains("\"Topic video 4\"", shows[2]);
+        Assert.DoesNotContain("\"Topic video 3\"", shows[2]);
+        Assert.Contains("\"Topic video 3\"", shows[3]);
+        Assert.DoesNotContain("SpecialDetailsVideoView", shows[4]);
+        Assert.Contains("\"Topic live 1\"", shows[4]);
+    }
 }
