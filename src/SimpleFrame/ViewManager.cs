@@ -10,7 +10,7 @@ namespace SimpleFrame
     {
         private Dictionary<ViewName, GameObject> views = new Dictionary<ViewName, GameObject>();
 
-        public GameObject OpenView(ViewName name)
+        public void OpenView(ViewName name)
         {
             GameObject view = GetView(name);
             if (view == null)
@@ -24,7 +24,6 @@ namespace SimpleFrame
             }
             BaseView baseView = view.GetComponent<BaseView>();
             if (baseView != null) baseView.Open();
-            return view;
         }
 
         public void CloseView(ViewName name)
