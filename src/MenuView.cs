@@ -236,6 +236,7 @@ public class MenuView : BaseView
         SimpleFrame.MonoSingleton<ViewManager>.Instance.DestroyView(ViewName.Live_PanelView);
         SimpleFrame.MonoSingleton<ViewManager>.Instance.DestroyView(ViewName.AreaView);
         SimpleFrame.MonoSingleton<ViewManager>.Instance.DestroyView(ViewName.NoticeView);
+        SimpleFrame.MonoSingleton<ViewManager>.Instance.DestroyView(ViewName.LoginSuccessfulView);
         SimpleFrame.MonoSingleton<ViewManager>.Instance.DestroyView(ViewName.OutView);
     }
 

@@ -44,9 +44,9 @@ public class NoticeView : SimpleFrame.BaseView
             {
                 Debug.Log(response.DataAsText);
                 NoticeData videoData = JsonMapper.ToObject<NoticeData>(response.DataAsText);
-                if (videoData.code == 200)
+                // An empty list (no notice published) leaves the notice as it is.
+                if (videoData.code == 200 && videoData.data.Length > 0)
                 {
-                    // Throws if the code is 200 but the data list is empty.
                     NoticePageData currentVideo = videoData.data[0];
                     Debug.Log(currentVideo.thumb);
                     // The query suffix asks the image service for a 675 by 765 rendition.

@@ -46,7 +46,10 @@ public class GameTests
     [Fact]
     public void StartOpensTheMenuOnTheLiveTab()
     {
-        string shown = Run("wait 2;show")[1];
+        string[] shows = Run("wait 2;show;NoticeView.GetNotice https://apis.vrportal.example/v1/operate/getNoticeList?pageNum=2&pageSize=1;show");
+        string shown = shows[1];
+        Assert.DoesNotContain("Exception", shown);
+        Assert.Contains("\"Welcome to the portal\"", shows[2]);
         Assert.Contains("GvrEventSystem GvrPointerInputModule CurvedUIInputModule(off)", shown);
         Assert.Contains("live Button(selected)", shown);
         Assert.Contains("\"Free live\"", shown);
@@ -141,8 +144,9 @@ public class GameTests
     [Fact]
     public void FollowedChannelsPageForwardAndBack()
     {
-        string[] shows = Run(Login + "MenuView.MyConcernsOpen;wait 0.1;show;click MyConcernsView/right;click MyConcernsView/right;show;click MyConcernsView/left;click MyConcernsView/left;show;MenuView.MyConcernsOff;wait 1;MenuView.MyConcernsOpen;wait 0.1;click MyConcernsView/right;show");
+        string[] shows = Run(Login + "MenuView.OnbuttonuserLogo;MenuView.MyConcernsOpen;wait 0.1;show;click MyConcernsView/right;click MyConcernsView/right;show;click MyConcernsView/left;click MyConcernsView/left;show;MenuView.MyConcernsOff;wait 1;MenuView.MyConcernsOpen;wait 0.1;click MyConcernsView/right;show");
         Assert.Contains("\"Channel 3\"", shows[1]);
+        Assert.DoesNotContain("LoginSuccessfulView", shows[1]);
         Assert.Contains("\"Channel 5\"", shows[2]);
         Assert.DoesNotContain("\"Channel 3\"", shows[2]);
         Assert.Contains("\"Channel 1\"", shows[3]);
