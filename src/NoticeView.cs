@@ -37,22 +37,22 @@ public class NoticeView : SimpleFrame.BaseView
 
     public void GetNotice(string url)
     {
-        HTTPRequest get = new HTTPRequest(new System.Uri(url), HTTPMethods.Get, (oridinalRequest, response) =>
+        HTTPRequest get = new HTTPRequest(new System.Uri(url), HTTPMethods.Get, (originalRequest, response) =>
         {
             // Failed or aborted requests are ignored silently, and so is any code other than 200.
-            if (oridinalRequest.State == HTTPRequestStates.Finished)
+            if (originalRequest.State == HTTPRequestStates.Finished)
             {
                 Debug.Log(response.DataAsText);
-                NoticeData videoData = JsonMapper.ToObject<NoticeData>(response.DataAsText);
+                NoticeData noticeData = JsonMapper.ToObject<NoticeData>(response.DataAsText);
                 // An empty list (no notice published) leaves the notice as it is.
-                if (videoData.code == 200 && videoData.data.Length > 0)
+                if (noticeData.code == 200 && noticeData.data.Length > 0)
                 {
-                    NoticePageData currentVideo = videoData.data[0];
-                    Debug.Log(currentVideo.thumb);
+                    NoticePageData notice = noticeData.data[0];
+                    Debug.Log(notice.thumb);
                     // The query suffix asks the image service for a 675 by 765 rendition.
-                    MonoSingleton<URLTools>.Instance.GetGGImage(currentVideo.thumb + "?imageView2/0/w/675/h/765", imageGG.transform);
+                    MonoSingleton<URLTools>.Instance.GetGGImage(notice.thumb + "?imageView2/0/w/675/h/765", imageGG.transform);
 
-                    textGG.text = currentVideo.content;
+                    textGG.text = notice.content;
 
                 }
             }

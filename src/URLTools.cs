@@ -235,9 +235,9 @@ public class URLTools : MonoBehaviour
 
     private HTTPRequest Request(string url, HTTPMethods method, Action<HTTPResponse> done)
     {
-        return new HTTPRequest(new Uri(url), method, (oridinalRequest, response) =>
+        return new HTTPRequest(new Uri(url), method, (originalRequest, response) =>
         {
-            if (oridinalRequest.State == HTTPRequestStates.Finished)
+            if (originalRequest.State == HTTPRequestStates.Finished)
             {
                 done(response);
             }
