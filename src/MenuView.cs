@@ -405,15 +405,15 @@ public class MenuView : BaseView
     }
 
 
-    private int setInit;
+    private int logoPresses;
     /// <summary>
     /// Odd counts open the account popup and even counts close it. OffBackUI closes it after 5
     /// seconds and resets the count to 0, so the next press opens it again.
     /// </summary>
     public void OnbuttonuserLogo()
     {
-        setInit++;
-        if (setInit % 2 == 0)
+        logoPresses++;
+        if (logoPresses % 2 == 0)
         {
             SimpleFrame.MonoSingleton<ViewManager>.Instance.DestroyView(ViewName.LoginSuccessfulView);
             // The coroutine is started and stopped by its string name, so the two calls stay
@@ -431,6 +431,6 @@ public class MenuView : BaseView
     {
         yield return new WaitForSeconds(5);
         SimpleFrame.MonoSingleton<ViewManager>.Instance.DestroyView(ViewName.LoginSuccessfulView);
-        setInit = 0;
+        logoPresses = 0;
     }
 }
